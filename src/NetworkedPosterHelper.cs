@@ -123,7 +123,7 @@ public class NetworkedPosterHelper : MonoBehaviourPunCallbacks
     {
         // The shown flag comes from the database on each call, so all clients end up in the same
         // state once their downloads finish.
-        Managers.FirebaseManager.instance.spaceDataManager.GetPostersShown((state) =>
+        Managers.FirebaseManager.Instance.spaceDataManager.GetPostersShown((state) =>
         {
             if (state)
             {
