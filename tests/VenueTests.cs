@@ -70,7 +70,7 @@ public class VenueTests
     [Fact]
     public void DanceFloorFollowsTheDatabase()
     {
-        Open("{'danceFloorShown':false}");
+        Open("{'danceFloorShown':false,'postersShown':true}");
         Posters.OnShowHidePosterToggled();
         Assert.False(GARRANEXDanceFloorScript.instance.danceFloor.activeSelf);
     }
