@@ -17,7 +17,7 @@ public class DatabaseReference
     static readonly JObject root = new();
     internal string[] keys;
     public DatabaseReference Child(string pathString) => new DatabaseReference { keys = keys.Concat(pathString.Split('/')).ToArray() };
-    public Task<DataSnapshot> GetValueAsync() => Task.FromResult(new DataSnapshot { value = root.SelectToken(string.Join(".", keys)) });
+    public Task<DataSnapshot> GetValueAsync() => Task.FromResult(new DataSnapshot { value = keys.Aggregate((JToken)root, (node, key) => (node as JObject)?[key]) });
 
     public Task SetRawJsonValueAsync(string jsonValue)
     {
