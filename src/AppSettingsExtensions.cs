@@ -17,7 +17,7 @@ public static class AppSettingsExtensions
             NetworkLogging = appSettings.NetworkLogging,
             Protocol = appSettings.Protocol,
             EnableProtocolFallback = appSettings.EnableProtocolFallback,
-            Server = (appSettings.IsDefaultNameServer) ? null : appSettings.Server,
+            Server = appSettings.IsDefaultNameServer ? null : appSettings.Server,
             Port = (ushort)appSettings.Port,
         };
     }

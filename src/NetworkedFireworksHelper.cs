@@ -36,7 +36,7 @@ public class NetworkedFireworksHelper : MonoBehaviourPunCallbacks
         // A room joined before anyone toggled has no "fw" key, so fireworks stay off.
         if (PhotonNetwork.CurrentRoom.CustomProperties.ContainsKey(fireworksFlagname))
         {
-            showingFireworks = (bool)(PhotonNetwork.CurrentRoom.CustomProperties[fireworksFlagname]);
+            showingFireworks = (bool)PhotonNetwork.CurrentRoom.CustomProperties[fireworksFlagname];
         }
 
         fireworksContainer.SetActive(showingFireworks);
@@ -55,7 +55,7 @@ public class NetworkedFireworksHelper : MonoBehaviourPunCallbacks
     {
         if (propertiesThatChanged.ContainsKey(fireworksFlagname))
         {
-            showingFireworks = (bool)(propertiesThatChanged[fireworksFlagname]);
+            showingFireworks = (bool)propertiesThatChanged[fireworksFlagname];
         }
 
         fireworksContainer.SetActive(showingFireworks);
