@@ -209,8 +209,6 @@ public class NetworkedPosterHelper : MonoBehaviourPunCallbacks
         {
             // A null download becomes an empty dictionary, so posters keep their current data but
             // are still refreshed.
-            fetchedPosters = null;
-
             fetchedPosters = posters;
 
             if (fetchedPosters == null)
@@ -253,7 +251,7 @@ public class NetworkedPosterHelper : MonoBehaviourPunCallbacks
             OnThisPosterChanged(id);
         }, (error) =>
         {
-            GARRANEXDebug.LogError($"Failed to set poster data " + error);
+            GARRANEXDebug.LogError("Failed to set poster data " + error);
         });
     }
 
