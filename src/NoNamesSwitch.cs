@@ -34,7 +34,7 @@ public class NoNamesSwitch : MonoBehaviour, IPointerUpHandler
         Unmute(true);
     }
 
-    public void OnPointerUp(UnityEngine.EventSystems.PointerEventData eventData)
+    public void OnPointerUp(PointerEventData eventData)
     {
         if (!isMuted)
         {
