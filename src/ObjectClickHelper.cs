@@ -16,7 +16,7 @@ public class ObjectClickHelper : MonoBehaviour
     public UnityEvent onDoubleClick;
     bool checkDoubleClick = false;
     float doubleClickStart = 0f;
-    float t = 0f;
+    float elapsed = 0f;
     private void OnMouseEnter()
     {
         if (message != "" && message != null)
@@ -35,8 +35,8 @@ public class ObjectClickHelper : MonoBehaviour
     {
         if (checkDoubleClick)
         {
-            t += Time.deltaTime;
-            if (t > threshold)
+            elapsed += Time.deltaTime;
+            if (elapsed > threshold)
             {
                 checkDoubleClick = false;
                 if (onSingleClick != null)
@@ -58,7 +58,7 @@ public class ObjectClickHelper : MonoBehaviour
             checkDoubleClick = false;
         } else
         {
-            t = 0f;
+            elapsed = 0f;
             doubleClickStart = Time.time;
             checkDoubleClick = true;
         }
